@@ -5,12 +5,64 @@ using System.Data.SqlClient;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.ServiceProcess;
+using System.Text;
 using System.Windows.Forms;
 
 namespace Transfer
 {
     public partial class TransferServisi : ServiceBase
     {
+        private bool durdur = false;
+        private bool logyaz = false;
+        private bool tcpyaz = false;
+        private bool tezgahToplamYazma = false;
+
+        public TransferServisi()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Reads back the counter-total flag that commands 141 and 142 save, then opens the POS
+        /// server (Genel.baglantiPOS) and the main server (Genel.baglanti). Both use VeriTabani as
+        /// the master database and TransferVeriTabani as the active one.
+        /// </summary>
+        protected override void OnStart(string[] args)
+        {
+            LogYaz("Servis başlatıldı!");
+
+            tezgahToplamYazma = AyarlariKaydet.AyarGetir("TezgahToplamYazma") == "1";
+
+            Genel.baglantiPOS = VTBAGLAN.Bagla();
+            Genel.baglantiPOS.MasterVeriTabani = AyarlariKaydet.AyarGetir("VeriTabani");
+            Genel.baglantiPOS.AktifVeriTabani = AyarlariKaydet.AyarGetir("TransferVeriTabani");
+
+            Genel.baglanti = VTBAGLAN.Bagla("Merkez");
+            Genel.baglanti.MasterVeriTabani = Genel.baglantiPOS.MasterVeriTabani;
+            Genel.baglanti.AktifVeriTabani = Genel.baglantiPOS.AktifVeriTabani;
+
+            LogYaz(Genel.baglantiPOS.Open() ? "POS bağlantısı sağlandı..." : "POS veri tabanına bağlanılamadı!..");
+            LogYaz(Genel.baglanti.Open() ? "Merkez bağlantısı sağlandı..." : "Merkez veri tabanına bağlanılamadı!..");
+        }
+
+        protected override void OnStop()
+        {
+            LogYaz("Servis durduruldu!");
+        }
+
+        /// <summary>
+        /// Appends one line per call, opening and closing the file each time. windows-1254 keeps
+        /// Turkish characters readable.
+        /// </summary>
+        public static void LogYaz(string s)
+        {
+            string logFisFile = Application.StartupPath + "\\TransferServisiGunluk.txt";
+            using (System.IO.StreamWriter yaz = new System.IO.StreamWriter(logFisFile, true, Encoding.GetEncoding("windows-1254")))
+            {
+                yaz.WriteLine(DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToLongTimeString() + " : " + s);
+            }
+        }
+
         protected override void OnCustomCommand(int command)
         {
             // The base handler runs first. Command codes below 128 are not handled here, so they
@@ -19,7 +71,8 @@ namespace Transfer
 
             // The paused state from before the command is kept here and put back at the end of the
             // method. The long jobs below can then set durdur to true while they run without
-            // leaving the service paused afterwards.
+            // leaving the service paused afterwards. Command 130 updates the kept state too, so
+            // its toggle stays.
             bool oncekiDurum = durdur;
             switch (command)
             {
@@ -33,13 +86,13 @@ namespace Transfer
                     logyaz = !logyaz; LogYaz("Günlük logları " + (logyaz ? "Devam ediyor..." : "Durduruldu!"));
                     break;
                 case 130:
-                    durdur = !durdur; LogYaz("Servis " + (durdur ? "Durduruldu!" : "Devam ediyor..."));
+                    durdur = !durdur; oncekiDurum = durdur; LogYaz("Servis " + (durdur ? "Durduruldu!" : "Devam ediyor..."));
                     break;
                 case 131:
                     LogYaz("Loglar yeniden yaratılıyor...");
                     // Work is paused during the rebuild so the normal transfer loop does not read
-                    // frTransferLog while it is empty or half filled. Line 781 restores the
-                    // previous state.
+                    // frTransferLog while it is empty or half filled. The end of the method
+                    // restores the previous state.
                     durdur = true;
                     try
                     {
@@ -899,8 +952,8 @@ ALTER TABLE frNot ENABLE TRIGGER NOTLAR_TRANSFER ", null);
                     AyarlariKaydet.AyarYaz("TezgahToplamYazma", "0");
                     break;
             }
-            // This puts back the pause state saved at entry. A durdur = true set by the rebuild or
-            // re-copy jobs lasts only while that job runs.
+            // This puts back the pause state saved at entry, or the one that 130 set. A durdur =
+            // true set by the rebuild or re-copy jobs lasts only while that job runs.
             durdur = oncekiDurum;
         }
     }

@@ -251,6 +251,8 @@ namespace Yazdirma
                                     }
                                 }
 
+                                Genel.baglantiPOS.AktifVeriTabani = sonurl;
+
                                 yedeklendi = true;
 
                                 LogYaz("Yedekleme işlemi bitti.");
