@@ -58,6 +58,7 @@ namespace Tests
         {
             Satis(2, 8, 3, 10, false);
             Satis(2, 7, 1, 5, true);
+            Satis(2, 8, 1, 15.5m, false);
             Pos("INSERT INTO frHesapYazdir(garsonID, fisID, tipi) VALUES(1, 2, 1)");
 
             ortam.Alan().YazdirmaBaslat();
@@ -66,10 +67,11 @@ namespace Tests
             string fis = Yazici("Varsayilan");
             Assert.Contains("Satış Fişi 2", fis);
             Assert.Contains("Çay\t3\t10\t30", fis);
-            Assert.Contains("TOPLAM\t\t\t30", fis);
+            Assert.Contains("Çay\t1\t15.5\t15.5", fis);
+            Assert.Contains("TOPLAM\t\t\t45.5", fis);
             Assert.DoesNotContain("Simit", fis);
             Assert.Equal(1L, Pos("SELECT COUNT(*) FROM frHesapYazdir WHERE fisID = 2 AND yazdirildi = 1"));
-            Assert.Equal(2L, Pos("SELECT COUNT(*) FROM frGunlukTezgahSatis WHERE fisID = 2 AND hesap = 1"));
+            Assert.Equal(3L, Pos("SELECT COUNT(*) FROM frGunlukTezgahSatis WHERE fisID = 2 AND hesap = 1"));
         }
 
         [Fact]

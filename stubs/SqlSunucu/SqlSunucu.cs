@@ -5,7 +5,8 @@
 // sends: statements back to back in one batch, SELECT TOP n, INSERT ... OUTPUT INSERTED.x,
 // IDENTITY(1,1) keys, CREATE DATABASE and BACKUP DATABASE ... TO DISK. It runs no triggers:
 // CREATE TRIGGER batches are skipped, SET IDENTITY_INSERT and ALTER TABLE ... DISABLE/ENABLE
-// TRIGGER are accepted and do nothing.
+// TRIGGER are accepted and do nothing. DECIMAL values are kept as floating point and read back as
+// decimal.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -121,14 +122,16 @@ namespace SqlSunucu
                 using (komut)
                 {
                     object deger = komut.ExecuteScalar();
-                    if (sonuc == null) sonuc = deger;
+                    if (sonuc == null) sonuc = deger is double ? Convert.ToDecimal(deger) : deger;
                 }
             }
             return sonuc;
         }
 
         /// <summary>
-        /// Runs every statement but the last, and returns the rows of the last.
+        /// Runs every statement but the last, and returns the rows of the last. Floating point
+        /// values come only from DECIMAL columns (see Cevir), so they are read as decimal, as on SQL
+        /// Server.
         /// </summary>
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
         {
@@ -138,7 +141,23 @@ namespace SqlSunucu
                 if (son != null) using (son) son.ExecuteNonQuery();
                 son = komut;
             }
-            return son == null ? new DataTable().CreateDataReader() : son.ExecuteReader(behavior);
+            DataTable tablo = new DataTable();
+            if (son == null) return tablo.CreateDataReader();
+            using (son)
+            using (SqliteDataReader okuyucu = son.ExecuteReader(behavior))
+            {
+                for (int i = 0; i < okuyucu.FieldCount; i++)
+                {
+                    tablo.Columns.Add(okuyucu.GetName(i), okuyucu.GetFieldType(i) == typeof(double) ? typeof(decimal) : okuyucu.GetFieldType(i));
+                }
+                object[] degerler = new object[okuyucu.FieldCount];
+                while (okuyucu.Read())
+                {
+                    okuyucu.GetValues(degerler);
+                    tablo.Rows.Add(degerler);
+                }
+            }
+            return tablo.CreateDataReader();
         }
 
         /// <summary>
@@ -219,6 +238,9 @@ namespace SqlSunucu
             }
 
             ifade = Regex.Replace(ifade, @"\w+\s+IDENTITY\s*\(\s*\d+\s*,\s*\d+\s*\)", "INTEGER", Harfsiz);
+            // SQLite's NUMERIC affinity would keep 120.0 as the integer 120 and make miktar * fiyat
+            // integer arithmetic; REAL affinity keeps DECIMAL values and their arithmetic fractional.
+            ifade = Regex.Replace(ifade, @"\bDECIMAL\s*\(\s*\d+\s*,\s*\d+\s*\)", "FLOAT", Harfsiz);
 
             m = Regex.Match(ifade, @"^SELECT\s+TOP\s*\(?\s*(\d+)\s*\)?", Harfsiz);
             if (m.Success) ifade = "SELECT " + ifade.Substring(m.Length) + " LIMIT " + m.Groups[1].Value;
