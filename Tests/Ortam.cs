@@ -162,25 +162,27 @@ namespace Tests
     }
 
     /// <summary>
-    /// Takes one mail on a free port of 127.0.0.1, answering as an SMTP server, and gives its
-    /// decoded body.
+    /// Takes mails on a free port of 127.0.0.1, answering as an SMTP server, and gives the first
+    /// one's decoded body and how many it took.
     /// </summary>
     public class PostaSunucusu : IDisposable
     {
         private readonly TcpListener dinleyici = new TcpListener(IPAddress.Loopback, 0);
-        private readonly Task<string> mesaj;
+        private readonly List<string> mesajlar = new List<string>();
 
         public PostaSunucusu()
         {
             dinleyici.Start();
-            mesaj = Task.Run(() => Al());
+            Task.Run(() => { while (true) { string mesaj = Al(); lock (mesajlar) mesajlar.Add(mesaj); } });
         }
 
         public int Port { get { return ((IPEndPoint)dinleyici.LocalEndpoint).Port; } }
 
-        public string Mesaj(int saniye = 20)
+        public int Adet { get { lock (mesajlar) return mesajlar.Count; } }
+
+        public string Mesaj()
         {
-            return mesaj.Wait(saniye * 1000) ? mesaj.Result : null;
+            return Ortam.Bekle(() => Adet > 0) ? mesajlar[0] : null;
         }
 
         private string Al()

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 
 using Xunit;
 
@@ -136,7 +137,8 @@ namespace Tests
             {
                 MailAyarlari(posta.Port);
                 ortam.Ayar("GunSonuMailRaporu", "1");
-                ortam.Ayar("RaporSaatleri", DateTime.Now.AddMinutes(-1).ToString("HH:mm"));
+                // Two entries a minute apart, so their ten-minute windows overlap.
+                ortam.Ayar("RaporSaatleri", DateTime.Now.AddMinutes(-2).ToString("HH:mm") + "," + DateTime.Now.AddMinutes(-1).ToString("HH:mm"));
 
                 ortam.Alan().YazdirmaBaslat();
 
@@ -146,6 +148,11 @@ namespace Tests
                 Assert.Contains("<tr><td>Simit</td><td>2</td><td>10</td></tr>", mesaj);
                 Assert.Contains("<tr><td>&#199;ay</td><td>1</td><td>10</td></tr>", mesaj);
                 Assert.Contains("<tr><td>TOPLAM</td><td></td><td>20</td></tr>", mesaj);
+
+                // Each entry is sent once, however many ticks fall inside both windows.
+                Assert.True(Ortam.Bekle(() => posta.Adet == 2));
+                Thread.Sleep(2000);
+                Assert.Equal(2, posta.Adet);
             }
             Assert.True(Ortam.Bekle(() => Ortam.YazdirmaGunlugu().Contains("Gönderdi")));
         }

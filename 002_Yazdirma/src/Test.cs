@@ -71,7 +71,7 @@ namespace Yazdirma
             bool basla = true;
             bool bitti = false;
 
-            using (System.IO.StreamReader sr = new System.IO.StreamReader(htmlFile))
+            using (System.IO.StreamReader sr = new System.IO.StreamReader(htmlFile, System.Text.Encoding.GetEncoding(pexop.CharacterSet)))
             {
                 string satir = "";
                 while ((satir = sr.ReadLine()) != null)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Data;
 using System.Text;
@@ -28,7 +29,7 @@ namespace Yazdirma
         private bool gunSonuMail = false;
         private string raporSaatleri = "";
 
-        private string sonGiden = "";
+        private HashSet<string> gidenler = new HashSet<string>();
 
         private bool saatAraligi = false;
         private int baslangicSaati = 0;
@@ -395,12 +396,12 @@ namespace Yazdirma
                             if (DateTime.Now > DateTime.Now.Date.AddHours(saat).AddMinutes(dakika) &&
                                 DateTime.Now < DateTime.Now.Date.AddHours(saat).AddMinutes(dakika + 10))
                             {
-                                // The key is the date plus the entry. sonGiden holds only the last
-                                // key, so each entry is sent once a day. It is set only after a
-                                // successful send, so a failure is retried on every tick inside
-                                // the window.
+                                // The key is the date plus the entry. gidenler holds every key
+                                // sent, so each entry is sent once a day even when the windows of
+                                // two entries overlap. A key is added only after a successful
+                                // send, so a failure is retried on every tick inside the window.
                                 string gidenAnahtar = DateTime.Now.Date.ToShortDateString() + " " + _raporSaat;
-                                if (sonGiden != gidenAnahtar)
+                                if (!gidenler.Contains(gidenAnahtar))
                                 {
                                     LogYaz("Gönderiyor");
                                     try
@@ -437,7 +438,7 @@ namespace Yazdirma
 
                                         string mesaj = "";
 
-                                        using (StreamReader sr = new StreamReader(htmlFile))
+                                        using (StreamReader sr = new StreamReader(htmlFile, Encoding.GetEncoding(pexop.CharacterSet)))
                                         {
                                             string satir = "";
                                             while ((satir = sr.ReadLine()) != null)
@@ -461,7 +462,7 @@ namespace Yazdirma
                                         // by Mail.AyarOku above.
                                         FKMLib.Mail.Gönder("Gün Sonu Mail Raporu", mesaj, "", FKMLib.Mail.sabitalicilar.Split(','));
 
-                                        sonGiden = gidenAnahtar;
+                                        gidenler.Add(gidenAnahtar);
 
                                         LogYaz("Gönderdi");
                                     }
