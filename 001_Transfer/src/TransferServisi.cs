@@ -474,21 +474,21 @@ ALTER TABLE frNot ENABLE TRIGGER NOTLAR_TRANSFER ", null);
                         Genel.baglanti.dtVeriDoldur(dtSM_PLU, @"SELECT * FROM frPLU", null);
                         // PLU rows keep their IDs and refer to products by urunID.
                         Genel.baglantiPOS.TekDeger(@"DELETE FROM frPLU SET IDENTITY_INSERT frPLU ON ", null);
-                        foreach (DataRow drSM_PL in dtSM_PLU.Rows)
+                        foreach (DataRow drSM_PLU in dtSM_PLU.Rows)
                         {
                             Genel.baglantiPOS.TekDeger(@"INSERT INTO frPLU(ID, urunID, subeKodu, pluNo, pluTipi, rafOmru, barkodNo, dara, departmanKodu, grupKodu, transferID) 
                                                                    OUTPUT INSERTED.ID VALUES(@ID, @urunID, @subeKodu, @pluNo, @pluTipi, @rafOmru, @barkodNo, @dara, @departmanKodu, @grupKodu, @transferID) ", new SqlParameter[]{ 
-                             Genel.baglanti.SetParameter("@ID", SqlDbType.BigInt, drSM_PL["ID"])           
-                            ,Genel.baglanti.SetParameter("@urunID", SqlDbType.BigInt, drSM_PL["urunID"])           
-                            ,Genel.baglanti.SetParameter("@subeKodu", SqlDbType.VarChar, drSM_PL["subeKodu"])                   
-                            ,Genel.baglanti.SetParameter("@pluNo", SqlDbType.Int, drSM_PL["pluNo"])                   
-                            ,Genel.baglanti.SetParameter("@pluTipi", SqlDbType.Int, drSM_PL["pluTipi"])                   
-                            ,Genel.baglanti.SetParameter("@rafOmru", SqlDbType.Int, drSM_PL["rafOmru"])                   
-                            ,Genel.baglanti.SetParameter("@barkodNo", SqlDbType.Int, drSM_PL["barkodNo"])
-                            ,Genel.baglanti.SetParameter("@dara", SqlDbType.Decimal, drSM_PL["dara"])
-                            ,Genel.baglanti.SetParameter("@departmanKodu", SqlDbType.Int, drSM_PL["departmanKodu"])
-                            ,Genel.baglanti.SetParameter("@grupKodu", SqlDbType.Int, drSM_PL["grupKodu"])                               
-                            ,Genel.baglanti.SetParameter("@transferID", SqlDbType.BigInt, drSM_PL["ID"])                               
+                             Genel.baglanti.SetParameter("@ID", SqlDbType.BigInt, drSM_PLU["ID"])           
+                            ,Genel.baglanti.SetParameter("@urunID", SqlDbType.BigInt, drSM_PLU["urunID"])           
+                            ,Genel.baglanti.SetParameter("@subeKodu", SqlDbType.VarChar, drSM_PLU["subeKodu"])                   
+                            ,Genel.baglanti.SetParameter("@pluNo", SqlDbType.Int, drSM_PLU["pluNo"])                   
+                            ,Genel.baglanti.SetParameter("@pluTipi", SqlDbType.Int, drSM_PLU["pluTipi"])                   
+                            ,Genel.baglanti.SetParameter("@rafOmru", SqlDbType.Int, drSM_PLU["rafOmru"])                   
+                            ,Genel.baglanti.SetParameter("@barkodNo", SqlDbType.Int, drSM_PLU["barkodNo"])
+                            ,Genel.baglanti.SetParameter("@dara", SqlDbType.Decimal, drSM_PLU["dara"])
+                            ,Genel.baglanti.SetParameter("@departmanKodu", SqlDbType.Int, drSM_PLU["departmanKodu"])
+                            ,Genel.baglanti.SetParameter("@grupKodu", SqlDbType.Int, drSM_PLU["grupKodu"])                               
+                            ,Genel.baglanti.SetParameter("@transferID", SqlDbType.BigInt, drSM_PLU["ID"])                               
                         });
                         }
                         Genel.baglantiPOS.TekDeger(@"SET IDENTITY_INSERT frPLU OFF ", null);
