@@ -51,40 +51,38 @@ namespace Yazdirma
 
             FKMLib.Mail.AyarOku("GunSonuMailRaporu");
 
-            string[] saatler = new string[] { "00:00", "23:00" };
-
             // This is a fixed window from 08:00 today to 04:00 tomorrow, e.g. 08:00 on day D
             // through 04:00 on D+1.
             DateTime baslangic = DateTime.Now.Date.AddHours(8);
             DateTime bitis = DateTime.Now.Date.AddDays(1).AddHours(4);
             string htmlFile = Application.StartupPath + "\\GunSonuMailRaporu.html";
 
-            FKMPlus.Kiosk.POSRaporu rpor = new FKMPlus.Kiosk.POSRaporu(baslangic, bitis, "TÜM DEPOLAR", "", 0, "", true);
-            DevExpress.XtraPrinting.HtmlExportOptions pexop = new DevExpress.XtraPrinting.HtmlExportOptions();
-            pexop.CharacterSet = "windows-1254";
-            pexop.RemoveSecondarySymbols = false;
-            pexop.Title = "Gün Sonu Mail Raporu";
-            rpor.ExportToHtml(htmlFile, pexop);
+            FKMPlus.Kiosk.POSRaporu rapor = new FKMPlus.Kiosk.POSRaporu(baslangic, bitis, "TÜM DEPOLAR", "", 0, "", true);
+            DevExpress.XtraPrinting.HtmlExportOptions secenekler = new DevExpress.XtraPrinting.HtmlExportOptions();
+            secenekler.CharacterSet = "windows-1254";
+            secenekler.RemoveSecondarySymbols = false;
+            secenekler.Title = "Gün Sonu Mail Raporu";
+            rapor.ExportToHtml(htmlFile, secenekler);
 
             string mesaj = "";
 
-            bool basla = true;
-            bool bitti = false;
+            bool ilkSatirBekleniyor = true;
+            bool ilkSatirAtlaniyor = false;
 
-            using (System.IO.StreamReader sr = new System.IO.StreamReader(htmlFile, System.Text.Encoding.GetEncoding(pexop.CharacterSet)))
+            using (System.IO.StreamReader sr = new System.IO.StreamReader(htmlFile, System.Text.Encoding.GetEncoding(secenekler.CharacterSet)))
             {
                 string satir = "";
                 while ((satir = sr.ReadLine()) != null)
                 {
                     // Drops the first table row: every line from the first one containing "<tr>"
-                    // through the next one containing "</tr>". Clearing basla stops any later row
-                    // from being dropped.
-                    if (basla && satir.Contains("<tr>"))
+                    // through the next one containing "</tr>". Clearing ilkSatirBekleniyor stops any
+                    // later row from being dropped.
+                    if (ilkSatirBekleniyor && satir.Contains("<tr>"))
                     {
-                        bitti = true;
+                        ilkSatirAtlaniyor = true;
                     }
 
-                    if (!bitti)
+                    if (!ilkSatirAtlaniyor)
                     {
                         // The bare "<html>" line is replaced to add the XHTML namespace and tr-TR
                         // language. No line break is written after it.
@@ -98,10 +96,10 @@ namespace Yazdirma
                         }
                     }
 
-                    if (bitti && satir.Contains("</tr>"))
+                    if (ilkSatirAtlaniyor && satir.Contains("</tr>"))
                     {
-                        bitti = false;
-                        basla = false;
+                        ilkSatirAtlaniyor = false;
+                        ilkSatirBekleniyor = false;
                     }
                 }
             }

@@ -236,7 +236,7 @@ namespace Yazdirma
                                 string[] firmalar = FKMLib.AyarlariKaydet.AyarGetir("Yedeklenecek").Split(',');
                                 foreach (string firma in firmalar)
                                 {
-                                    string f = firma.TrimEnd().TrimStart().Trim();
+                                    string f = firma.Trim();
                                     if (f != "")
                                     {
                                         LogYaz("Yedekleme işlemine başlanıyor... Firma:" + f);
@@ -406,7 +406,7 @@ namespace Yazdirma
                                     LogYaz("Gönderiyor");
                                     try
                                     {
-                                        DateTime baslangic = DateTime.Now.Date.AddHours(0).AddMinutes(0);
+                                        DateTime baslangic = DateTime.Now.Date;
                                         // The default range is the whole current day: 00:00:00 to
                                         // 23:59:59.999.
                                         DateTime bitis = DateTime.Now.Date.AddDays(1).AddMilliseconds(-1);
@@ -427,18 +427,18 @@ namespace Yazdirma
                                         LogYaz(baslangic.ToShortDateString() + " " + baslangic.ToLongTimeString() + " - " + bitis.ToShortDateString() + " " + bitis.ToLongTimeString());
                                         LogYaz(htmlFile);
 
-                                        FKMPlus.Kiosk.POSRaporu rpor = new FKMPlus.Kiosk.POSRaporu(baslangic, bitis, "TÜM DEPOLAR", "", 0, "", true);
-                                        DevExpress.XtraPrinting.HtmlExportOptions pexop = new DevExpress.XtraPrinting.HtmlExportOptions();
-                                        pexop.CharacterSet = "windows-1254";
-                                        pexop.RemoveSecondarySymbols = false;
-                                        pexop.Title = "Gün Sonu Mail Raporu";
-                                        rpor.ExportToHtml(htmlFile, pexop);
+                                        FKMPlus.Kiosk.POSRaporu rapor = new FKMPlus.Kiosk.POSRaporu(baslangic, bitis, "TÜM DEPOLAR", "", 0, "", true);
+                                        DevExpress.XtraPrinting.HtmlExportOptions secenekler = new DevExpress.XtraPrinting.HtmlExportOptions();
+                                        secenekler.CharacterSet = "windows-1254";
+                                        secenekler.RemoveSecondarySymbols = false;
+                                        secenekler.Title = "Gün Sonu Mail Raporu";
+                                        rapor.ExportToHtml(htmlFile, secenekler);
 
                                         LogYaz("exported");
 
                                         string mesaj = "";
 
-                                        using (StreamReader sr = new StreamReader(htmlFile, Encoding.GetEncoding(pexop.CharacterSet)))
+                                        using (StreamReader sr = new StreamReader(htmlFile, Encoding.GetEncoding(secenekler.CharacterSet)))
                                         {
                                             string satir = "";
                                             while ((satir = sr.ReadLine()) != null)
